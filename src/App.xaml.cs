@@ -1,0 +1,15 @@
+using System.Windows;
+using TSUBOSSIE_WPF;
+
+using TSUBOSSIE_NETstandard.GENERIC;
+
+
+namespace ウソ地名_WPF__20190905__
+{
+    /// <summary>
+    /// App.xaml の相互作用ロジック
+    /// </summary>
+    public partial class App : Application
+    {
+    }
+}
