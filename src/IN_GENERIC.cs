@@ -29,7 +29,7 @@ namespace ウソ地名_WPF__20190905__ {
 		/// yesterday, so the licence already counts as expired. A nonzero plusdays extends from
 		/// that date and saves it. reset clears the stored value first.
 		/// </summary>
-		public static System.DateTime licence_finishday(int plusdays ,bool reset ) {
+		public static System.DateTime licence_finishday(int plusdays ,bool reset = false ) {
 			System.DateTime now = System.DateTime.Now;
 			// For example, a call at 10:00 on the 5th gives 23:59:59 on the 4th.
 			now = now.AddDays ( -1);
@@ -134,7 +134,7 @@ namespace ウソ地名_WPF__20190905__ {
 		/// Returns the data folder. It prompts until an existing directory is entered when none is
 		/// stored or isreset is true, and only a valid folder ends the loop.
 		/// </summary>
-		public static string CENTRAL(bool isreset ) {
+		public static string CENTRAL(bool isreset = false ) {
 			string str="";
 			try {
 				str = SETTING.item ( "中央フォルダ|Snglhdlitlmeionh","" );
@@ -234,7 +234,7 @@ namespace ウソ地名_WPF__20190905__ {
 			/// The level is stored under a hash of a fixed label and starts at 0 when missing. Any
 			/// nonzero plus also resets the consecutive-correct count.
 			/// </summary>
-			public static int nowlevel(int plus ) {
+			public static int nowlevel(int plus = 0 ) {
 				string hStext = TSUBOSSIE_NETstandard.GENERIC.STRING.strTOhash512( "現在のレベル" );
 				if ( string.IsNullOrEmpty(SETTING.item(hStext , ""))  ) { SETTING.add ( hStext , 0.ToString() ); }
 				// Stored text that does not parse yields int.MinValue.
@@ -255,7 +255,7 @@ namespace ウソ地名_WPF__20190905__ {
 			/// The coin count is never returned below 0. A change that would go negative is not
 			/// saved, so the balance stays unchanged.
 			/// </summary>
-			public static int nowcoin(int pluscoin ) {
+			public static int nowcoin(int pluscoin = 0 ) {
 				int coin = TSUBOSSIE_NETstandard.GENERIC.INTEGER.strTOint ( SETTING.item("WENOxdtguhne|現在のコイン数","") ,0 );
 				if (pluscoin != 0) {
 					coin += pluscoin;
@@ -294,7 +294,7 @@ namespace ウソ地名_WPF__20190905__ {
 				return level;
 			}
 
-			public static int nowRenzokuSeikai(int plus ,bool reset ) {
+			public static int nowRenzokuSeikai(int plus = 0 ,bool reset = false ) {
 				int now = TSUBOSSIE_NETstandard.GENERIC.INTEGER.strTOint ( SETTING.item("現在の連続正解数|ntdxhgurn5c","") ,0 );
 				if (reset) {
 					now = 0;
