@@ -34,7 +34,8 @@ namespace ウソ地名_WPF__20190905__
                 showNG.Visibility = Visibility.Hidden;
 
                 // The coin and the streak step are applied in the constructor, so each new
-                // instance of this page awards them once more.
+                // instance of this page awards them once more. KeepAlive in the XAML keeps the
+                // journal from building a new one when the window goes forward to this page.
                 IN_GENERIC.GAME.nowcoin(1);
                 MessageBox.Show("コインを1枚獲得しました", "");
                 IN_GENERIC.GAME.nowRenzokuSeikai(1);
@@ -43,6 +44,7 @@ namespace ウソ地名_WPF__20190905__
             {
                 showOK.Visibility = Visibility.Hidden;
                 showNG.Visibility = Visibility.Visible;
+                IN_GENERIC.GAME.nowRenzokuSeikai(0, true);
             }
 
         }
