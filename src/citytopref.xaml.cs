@@ -27,7 +27,8 @@ namespace ウソ地名_WPF__20190905__
         {
             InitializeComponent();
             PushBeginButton();
-
+            // Pages left with the window's Back or Forward are not reused, so their timer stops.
+            Unloaded += (s, e) => timer.Stop();
         }
 
         async void PushBeginButton()

@@ -26,7 +26,8 @@ namespace ウソ地名_WPF__20190905__
         {
             InitializeComponent();
             PushBeginButton();
-
+            // Pages left with the window's Back or Forward are not reused, so their timer stops.
+            Unloaded += (s, e) => timer.Stop();
         }
 
         void PushBeginButton()
@@ -45,7 +46,7 @@ namespace ウソ地名_WPF__20190905__
             nextlevel.Text = NokoriCount;
 
             // When the streak already meets the target, the level goes up and the display
-            // refreshes recursively. The streak counter is not reset here.
+            // refreshes recursively. nowlevel(1) also resets the streak.
             if (Rensyou_Next <= Nowcount)
             {
                 IN_GENERIC.GAME.nowlevel(1);
