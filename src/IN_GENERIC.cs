@@ -211,8 +211,8 @@ namespace ウソ地名_WPF__20190905__ {
 					Microsoft.Win32.RegistryKey regkey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey ( KEYTEXT  );
 					string key_text = keyTOkey ( key );
 					string return_atai = (string)regkey.GetValue( key_text );
-					return_atai = ataiANDango ( false , key ,return_atai );
 					regkey.Close ( );
+					return_atai = ataiANDango ( false , key ,return_atai );
 					return return_atai;
 				}
 				catch  {  return err; }
@@ -263,6 +263,7 @@ namespace ウソ地名_WPF__20190905__ {
 						SETTING.add ( "WENOxdtguhne|現在のコイン数" , coin.ToString ( ) );
 						return nowcoin(0);
 					}
+					return nowcoin(0);
 				}
 				return System.Math.Max ( coin , 0);
 			}

@@ -22,7 +22,7 @@ namespace ChimeiQuiz.Tests {
 		public void CoinsAreAddedAndNeverStoredBelowZero( ) {
 			int start = IN_GENERIC.GAME.nowcoin ( );
 			Assert.Equal ( start + 3 ,IN_GENERIC.GAME.nowcoin ( 3 ) );
-			Assert.Equal ( 0 ,IN_GENERIC.GAME.nowcoin ( -( start + 4 ) ) );
+			Assert.Equal ( start + 3 ,IN_GENERIC.GAME.nowcoin ( -( start + 4 ) ) );
 			Assert.Equal ( start + 3 ,IN_GENERIC.GAME.nowcoin ( ) );
 		}
 
