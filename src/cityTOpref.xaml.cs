@@ -14,7 +14,7 @@ using System.Windows.Threading;
 namespace ウソ地名_WPF__20190905__
 {
     /// <summary>
-    /// citytopref.xaml の相互作用ロジック
+    /// cityTOpref.xaml の相互作用ロジック
     /// </summary>
     public partial class cityTOpref : Page
     {
