@@ -13,12 +13,11 @@ namespace ウソ地名_WPF__20190905__ {
 
 		public MainPage() {
 			InitializeComponent();
-			// Runs synchronously despite the name. CENTRAL may block on prompts before the menu is
-			// filled.
-			this.@async();
+			// CENTRAL may block on prompts before the menu is filled.
+			this.Start();
 		}
 
-		private void @async() {
+		private void Start() {
 			IN_GENERIC.CENTRAL(false);
 
 			select_menu.Items.Clear();

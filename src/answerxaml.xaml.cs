@@ -23,10 +23,10 @@ namespace ウソ地名_WPF__20190905__
         public answerxaml()
         {
             InitializeComponent();
-            async_method();
+            ShowResult();
         }
 
-        void async_method()
+        void ShowResult()
         {
             if(answer==true)
             {

@@ -17,12 +17,12 @@ namespace ウソ地名_WPF__20190905__ {
 
 		public prefTOcity() {
 			this.InitializeComponent();
-			this.@async();
+			this.PushBeginButton();
 			// Pages left with the window's Back or Forward are not reused, so their timer stops.
 			this.Unloaded += (s, e) => timer.Stop();
 		}
 
-		private async void @async() {
+		private async void PushBeginButton() {
 			this.CreateQuiz();
 		}
 
