@@ -144,9 +144,8 @@ namespace ウソ地名_WPF__20190905__ {
 				MessageBox.Show ( "データの保存先（中央フォルダ）を設定します。" );
 
 				while(true) {
-					// "\\".Substring(0,1) is one backslash, so the suggested default is the
-					// Documents folder plus \sampleworks.
-					str = TSUBOSSIE_WPF.WPF_GENERIC.InputBox( TSUBOSSIE_NETstandard.GENERIC.STRING.LANGUAGE.フォルダ名を指定してください().str()  ,  System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal ) + "\\".Substring(0 ,1) +"sampleworks" ) ;
+					// The suggested default is the Documents folder plus \sampleworks.
+					str = TSUBOSSIE_WPF.WPF_GENERIC.InputBox( TSUBOSSIE_NETstandard.GENERIC.STRING.LANGUAGE.フォルダ名を指定してください().str()  ,  System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal ) + "\\sampleworks" ) ;
 					if (( str != null && System.IO.Directory.Exists ( str ) ) ) {
 						break; 
 					}
