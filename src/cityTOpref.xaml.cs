@@ -65,10 +65,10 @@ namespace ウソ地名_WPF__20190905__
             }
 
             List_Choice = List_Choice.ToArray().OrderBy(i => Guid.NewGuid()).ToList();
-            button1.Content = List_Choice[0].ToString();
-            button2.Content = List_Choice[1].ToString();
-            button3.Content = List_Choice[2].ToString();
-            button4.Content = List_Choice[3].ToString();
+            button1.Content = List_Choice[0];
+            button2.Content = List_Choice[1];
+            button3.Content = List_Choice[2];
+            button4.Content = List_Choice[3];
 
             timer = new DispatcherTimer();
             timer.Interval = TimeSpan.FromSeconds(0.1);
@@ -84,7 +84,7 @@ namespace ウソ地名_WPF__20190905__
         private void repeat()
         {
             nowlevel.Text = IN_GENERIC.GAME.nowlevel().ToString();
-            nowCoin.Text = (IN_GENERIC.GAME.nowcoin()).ToString()+"枚";
+            nowCoin.Text = IN_GENERIC.GAME.nowcoin().ToString()+"枚";
 
             // Runs on every 0.1 s tick. When the streak reaches the target, the level rises, the
             // streak resets, and the method calls itself to show the new target.
@@ -124,11 +124,9 @@ namespace ウソ地名_WPF__20190905__
 
 
             timer.Stop();
-            string cityname_change = cityname.Text.ToString();
-
             // Any answer in the city's prefecture list counts as correct, matching how the choices
             // were built.
-            List<string> List_Answer_pref = TSUBOSSIE_WPF.WPF_CHIMEI.cityTOpref(filepath)[cityname_change];
+            List<string> List_Answer_pref = TSUBOSSIE_WPF.WPF_CHIMEI.cityTOpref(filepath)[cityname.Text];
             if (List_Answer_pref.Contains(HSanswer))
             {
                 answerxaml.answer = true;
@@ -200,7 +198,7 @@ namespace ウソ地名_WPF__20190905__
                 return;
             }
 
-            string Answercity = cityname.Text.ToString();
+            string Answercity = cityname.Text;
             List<string> List_Answer = TSUBOSSIE_WPF.WPF_CHIMEI.cityTOpref(filepath)[Answercity];
 
             List<string> List_Choice = new List<string>();

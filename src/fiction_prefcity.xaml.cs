@@ -106,11 +106,11 @@ namespace ウソ地名_WPF__20190905__
         private void NokoriSecond()
         {
             DateTime nowtime = DateTime.Now;
-            var diffseconde = timer_starttime.AddSeconds(timer_maxsecond) - nowtime;
+            var diffsecond = timer_starttime.AddSeconds(timer_maxsecond) - nowtime;
             // Shown values are clamped at zero, so a late tick never shows a negative count.
-            NokoriSecondShow.Text = (Math.Max(0, Math.Round(diffseconde.TotalSeconds, 1))).ToString();
+            NokoriSecondShow.Text = (Math.Max(0, Math.Round(diffsecond.TotalSeconds, 1))).ToString();
 
-            if (diffseconde.TotalSeconds <= 0)
+            if (diffsecond.TotalSeconds <= 0)
             {
                 // Stopped before the modal message box. Otherwise ticks keep arriving during the
                 // dialog and would fire the timeout again.

@@ -38,29 +38,29 @@ namespace ウソ地名_WPF__20190905__ {
 			string prefname = WPF_CHIMEI.preflist(central).ToArray().OrderBy(i => Guid.NewGuid()).ToList()[0];
 			this.prefname.Text = prefname;
 
-			List<string> anserlist = new List<string>();
+			List<string> answerlist = new List<string>();
 			
-			List<string> lastcitylist = (WPF_CHIMEI.prefTOcity(central)[prefname]);
-			lastcitylist = lastcitylist.ToArray().OrderBy(i => Guid.NewGuid()).ToList();
-			anserlist.Add(lastcitylist[0]);
+			List<string> answercitylist = (WPF_CHIMEI.prefTOcity(central)[prefname]);
+			answercitylist = answercitylist.ToArray().OrderBy(i => Guid.NewGuid()).ToList();
+			answerlist.Add(answercitylist[0]);
 
 			List<string> extra = WPF_CHIMEI.citylist(central);
-			while(anserlist.Count != 4) {
+			while(answerlist.Count != 4) {
 				extra = extra.ToArray().OrderBy(i => Guid.NewGuid()).ToList();
-				if (!lastcitylist.Contains(extra[0]) && !anserlist.Contains(extra[0])) {
-					anserlist.Add(extra[0]);
+				if (!answercitylist.Contains(extra[0]) && !answerlist.Contains(extra[0])) {
+					answerlist.Add(extra[0]);
 				}
 			}
-			anserlist = anserlist.ToArray().OrderBy(i => Guid.NewGuid()).ToList();
+			answerlist = answerlist.ToArray().OrderBy(i => Guid.NewGuid()).ToList();
 			
-			this.button1.Content = anserlist[0];
-			this.button2.Content = anserlist[1];
-			this.button3.Content = anserlist[2];
-			this.button4.Content = anserlist[3];
+			this.button1.Content = answerlist[0];
+			this.button2.Content = answerlist[1];
+			this.button3.Content = answerlist[2];
+			this.button4.Content = answerlist[3];
 
 			timer = new DispatcherTimer();
 			timer.Interval = TimeSpan.FromSeconds(0.1);
-			timer.Tick += new EventHandler(this.timer_tick);
+			timer.Tick += this.timer_tick;
 			timer_starttime = DateTime.Now;
 			// Always starts at 30 seconds, whatever the level.
 			timer_secondmax = 30d;
@@ -119,8 +119,7 @@ namespace ウソ地名_WPF__20190905__ {
 			// Stopped first so a tick cannot submit again during navigation.
 			timer.Stop();
 			
-			string prefname = this.prefname.Text.ToString() ;
-			List<string> citylist = WPF_CHIMEI.prefTOcity(central)[prefname];
+			List<string> citylist = WPF_CHIMEI.prefTOcity(central)[this.prefname.Text];
 			if (citylist.Contains(HSanswer)) { answerxaml.answer = true; } else { answerxaml.answer = false; }
 			this.NavigationService.Navigate(new Uri("answerxaml.xaml", UriKind.Relative));
 		}
@@ -165,7 +164,7 @@ namespace ウソ地名_WPF__20190905__ {
 			buttontextlist.Add(button3.Content.ToString());
 			buttontextlist.Add(button4.Content.ToString());
 
-			List<string> citylist = WPF_CHIMEI.prefTOcity(central)[prefname.Text.ToString()];
+			List<string> citylist = WPF_CHIMEI.prefTOcity(central)[prefname.Text];
 			
 			// Drops wrong answers at random until two remain. The correct one is never dropped, so
 			// exactly one wrong answer stays.
