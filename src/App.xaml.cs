@@ -1,8 +1,4 @@
 using System.Windows;
-using TSUBOSSIE_WPF;
-
-using TSUBOSSIE_NETstandard.GENERIC;
-
 
 namespace ウソ地名_WPF__20190905__
 {
